@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DeadControl : MonoBehaviour {
+    public static DeadControl Instance;
+
+    public GameObject _dead_screen;
+
+    public DeadControl() {
+        Instance = this;
+    }
+}

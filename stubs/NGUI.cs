@@ -1,0 +1,117 @@
+// Stand-in for the NGUI plug-in: widgets with a colour, labels, textures, the grid, the tweens
+// that change a widget over the frames, and Localization reading Resources/Localization.txt.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour {
+    public Color color = Color.white;
+
+    public float alpha {
+        get { return color.a; }
+        set { color.a = value; }
+    }
+}
+
+public class UILabel : UIWidget {
+    public string text;
+}
+
+public class UITexture : UIWidget {
+}
+
+/// <summary>Lays its children out in cells, maxPerLine to a row (0: one row).</summary>
+public class UIGrid : MonoBehaviour {
+    public int maxPerLine;
+    public float cellWidth = 200, cellHeight = 200;
+
+    public void Reposition() {
+        for (int i = 0; i < transform.childCount; i++) {
+            int column = maxPerLine > 0 ? i % maxPerLine : i;
+            int row = maxPerLine > 0 ? i / maxPerLine : 0;
+            transform.GetChild(i).localPosition = new Vector3(column * cellWidth, -row * cellHeight);
+        }
+    }
+}
+
+public static class UICamera {
+    /// <summary>Set by whoever plays the engine's part: whether the finger is over a widget.</summary>
+    public static bool isOverUI;
+}
+
+/// <summary>Moves a widget from its value at Begin to the target over the duration.</summary>
+public abstract class UITweener : MonoBehaviour {
+    public float duration;
+    float _elapsed;
+
+    protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new() {
+        T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
+        tween.duration = duration;
+        tween._elapsed = 0;
+        tween.enabled = true;
+        return tween;
+    }
+
+    protected abstract void Apply(UIWidget widget, float factor);
+
+    protected void Update() {
+        _elapsed += Time.deltaTime;
+        float factor = duration > 0 ? Math.Min(1, _elapsed / duration) : 1;
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null) {
+            Apply(widget, factor);
+        }
+        enabled = factor < 1;
+    }
+}
+
+public class TweenColor : UITweener {
+    public Color from, to;
+
+    public static TweenColor Begin(GameObject go, float duration, Color color) {
+        TweenColor tween = Begin<TweenColor>(go, duration);
+        UIWidget widget = go.GetComponent<UIWidget>();
+        tween.from = widget != null ? widget.color : color;
+        tween.to = color;
+        return tween;
+    }
+
+    protected override void Apply(UIWidget widget, float factor) {
+        widget.color = Color.Lerp(from, to, factor);
+    }
+}
+
+public class TweenAlpha : UITweener {
+    public float from, to;
+
+    public static TweenAlpha Begin(GameObject go, float duration, float alpha) {
+        TweenAlpha tween = Begin<TweenAlpha>(go, duration);
+        UIWidget widget = go.GetComponent<UIWidget>();
+        tween.from = widget != null ? widget.alpha : alpha;
+        tween.to = alpha;
+        return tween;
+    }
+
+    protected override void Apply(UIWidget widget, float factor) {
+        widget.alpha = from + (to - from) * factor;
+    }
+}
+
+/// <summary>
+/// Reads the CSV data file: a KEY column, then one column per language. An unknown key gives
+/// the key itself.
+/// </summary>
+public static class Localization {
+    public static string language = "English";
+    static string[][] _rows;
+
+    public static string Get(string key) {
+        if (_rows == null) {
+            _rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Localization.txt")).Select(line => line.Split(',')).ToArray();
+        }
+        int column = Array.IndexOf(_rows[0], language);
+        string[] row = _rows.FirstOrDefault(r => r[0] == key);
+        return row != null && column > 0 && column < row.Length ? row[column] : key;
+    }
+}
