@@ -17,7 +17,7 @@ public class TransportTargetControl : MonoBehaviour {
 
     /// <summary>
     /// A map counts as reachable when its index is at most _map_clear. Locked entries are drawn at
-    /// half alpha, but OnClickSelect does not check this.
+    /// half alpha, and OnClickSelect does nothing for them.
     /// </summary>
     public void RefreshState() {
         if( _map_index <= DataControl.Instance._map_clear ) {
@@ -39,6 +39,9 @@ public class TransportTargetControl : MonoBehaviour {
     }
 
     public void OnClickSelect() {
+        if (_map_index > DataControl.Instance._map_clear) {
+            return;
+        }
         MapControl.Instance.GoToMap(_map_index, true, true);
         TransportControl.Instance.OnCloseTransport();
     }

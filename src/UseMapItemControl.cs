@@ -38,7 +38,7 @@ public class UseMapItemControl : MonoBehaviour {
             }
             foreach (CharBase hero in DataControl.Instance._heros) {
                 if ((bool)hero._state._unlocked) {
-                    hero.SetHp(hero._charAttribute.Mp_max());
+                    hero.SetMp(hero._charAttribute.Mp_max());
                 }
             }
             MapControl.Instance.ShowPlayerBuff(Color.yellow);
