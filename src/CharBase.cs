@@ -2,8 +2,8 @@
 /// A hero of the party: its current state and its attributes.
 /// </summary>
 public class CharBase {
-    public CharState _state = new CharState();
-    public CharAttribute _charAttribute = new CharAttribute();
+    public CharState _state;
+    public CharAttribute _charAttribute;
 
     public void SetHp(int hp) {
         _state._hp = hp;
