@@ -5,10 +5,7 @@ using System.Reflection;
 using CnControls;
 using UnityEngine;
 
-/// <summary>
-/// Plays the engine's part: builds the scene, then runs one command a line from standard input
-/// and prints a status line after it. The README lists the commands.
-/// </summary>
+// Plays the engine's part: builds the scene, then runs the commands (see README) a line each.
 public static class Program {
     public const float FRAME = 0.02f;
 
@@ -60,10 +57,8 @@ public static class Program {
                 Frames(Number(words[1]));
                 break;
             case "call":
-                Call(Find(words[1]), words[2], words.Skip(3).ToArray());
-                break;
             case "set":
-                Set(Find(words[1]), words[2], words[3]);
+                CallOrSet(words);
                 break;
             case "show":
                 return Show(Find(words[1]));
@@ -88,46 +83,32 @@ public static class Program {
     }
 
     /// <summary>
-    /// A name, or a path of child numbers or names below it, such as Grid/4.
+    /// A name, or a name and child numbers, such as Grid/4/0.
     /// </summary>
     static GameObject Find(string path) {
         string[] parts = path.Split('/');
         GameObject obj = GameObject.Find(parts[0]) ?? throw new ArgumentException("no object " + parts[0]);
         foreach (string part in parts.Skip(1)) {
-            Transform parent = obj.transform;
-            obj = (int.TryParse(part, out int index) ? parent.GetChild(index) : parent.Cast<Transform>().First(child => child.gameObject.name == part)).gameObject;
+            obj = obj.transform.GetChild(int.Parse(part)).gameObject;
         }
         return obj;
     }
 
-    static Component[] Components(GameObject obj) {
-        return obj.GetComponentsInChildren<Component>().Where(component => component.gameObject == obj).ToArray();
-    }
-
-    static void Call(GameObject obj, string name, string[] args) {
-        foreach (Component component in Components(obj)) {
-            MethodInfo method = component.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance);
-            if (method != null) {
-                ParameterInfo[] parameters = method.GetParameters();
-                if (parameters.Length != args.Length) {
-                    throw new ArgumentException(name + " takes " + parameters.Length + " argument(s)");
-                }
-                method.Invoke(component, parameters.Select((parameter, i) => Value(args[i], parameter.ParameterType)).ToArray());
-                return;
-            }
+    /// <summary>
+    /// The first component of the object with a public member of that name: the method that call
+    /// presses, or the field that set fills, as the inspector would.
+    /// </summary>
+    static void CallOrSet(string[] words) {
+        GameObject obj = Find(words[1]);
+        Component component = obj.GetComponentsInChildren<Component>().FirstOrDefault(c => c.gameObject == obj && c.GetType().GetMember(words[2]).Length > 0)
+            ?? throw new ArgumentException("no " + words[2] + " on " + words[1]);
+        if (words[0] == "set") {
+            FieldInfo field = component.GetType().GetField(words[2]);
+            field.SetValue(component, Value(words[3], field.FieldType));
+        } else {
+            MethodInfo method = component.GetType().GetMethod(words[2]);
+            method.Invoke(component, method.GetParameters().Select((parameter, i) => Value(words[3 + i], parameter.ParameterType)).ToArray());
         }
-        throw new ArgumentException("no method " + name + " on " + obj.name);
-    }
-
-    static void Set(GameObject obj, string name, string value) {
-        foreach (Component component in Components(obj)) {
-            FieldInfo field = component.GetType().GetField(name);
-            if (field != null) {
-                field.SetValue(component, Value(value, field.FieldType));
-                return;
-            }
-        }
-        throw new ArgumentException("no field " + name + " on " + obj.name);
     }
 
     static string Show(GameObject obj) {

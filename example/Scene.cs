@@ -1,10 +1,7 @@
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// Builds what the map scene's file would hold: every object that the scripts' public fields
-/// point at, wired as the inspector would. Building it unloads the scene that was there.
-/// </summary>
+// Builds what the scene file would hold, wired as the inspector would, in place of the last scene.
 public static class Scene {
     public static void Build() {
         EngineLoop.Reset();

@@ -1,6 +1,3 @@
-/// <summary>
-/// A hero of the party: its current state and its attributes.
-/// </summary>
 public class CharBase {
     public CharState _state;
     public CharAttribute _charAttribute;

@@ -16,9 +16,7 @@ public class Utils : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// The prefab may be an inactive template, so the copy is switched on.
-    /// </summary>
+    // The prefab may be an inactive template, so the copy is switched on.
     public GameObject QuickInstantiate(GameObject prefab, Transform parent) {
         GameObject obj = GameObject.Instantiate(prefab, parent);
         obj.SetActive(true);

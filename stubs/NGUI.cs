@@ -27,16 +27,15 @@ public class UIGrid : MonoBehaviour {
     public float cellWidth = 200, cellHeight = 200;
 
     public void Reposition() {
+        int per_line = maxPerLine > 0 ? maxPerLine : int.MaxValue;
         for (int i = 0; i < transform.childCount; i++) {
-            int column = maxPerLine > 0 ? i % maxPerLine : i;
-            int row = maxPerLine > 0 ? i / maxPerLine : 0;
-            transform.GetChild(i).localPosition = new Vector3(column * cellWidth, -row * cellHeight);
+            transform.GetChild(i).localPosition = new Vector3(i % per_line * cellWidth, -(i / per_line) * cellHeight);
         }
     }
 }
 
 public static class UICamera {
-    /// <summary>Set by whoever plays the engine's part: whether the finger is over a widget.</summary>
+    // Set by the host: whether the finger is over a widget.
     public static bool isOverUI;
 }
 
@@ -71,8 +70,7 @@ public class TweenColor : UITweener {
 
     public static TweenColor Begin(GameObject go, float duration, Color color) {
         TweenColor tween = Begin<TweenColor>(go, duration);
-        UIWidget widget = go.GetComponent<UIWidget>();
-        tween.from = widget != null ? widget.color : color;
+        tween.from = go.GetComponent<UIWidget>()?.color ?? color;
         tween.to = color;
         return tween;
     }
@@ -87,8 +85,7 @@ public class TweenAlpha : UITweener {
 
     public static TweenAlpha Begin(GameObject go, float duration, float alpha) {
         TweenAlpha tween = Begin<TweenAlpha>(go, duration);
-        UIWidget widget = go.GetComponent<UIWidget>();
-        tween.from = widget != null ? widget.alpha : alpha;
+        tween.from = go.GetComponent<UIWidget>()?.alpha ?? alpha;
         tween.to = alpha;
         return tween;
     }

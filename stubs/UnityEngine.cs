@@ -47,15 +47,14 @@ namespace UnityEngine {
             var copy = new GameObject(original.name);
             copy.SetActive(original.activeSelf);
             copies[original] = copy;
-            foreach (Component component in original.components) {
-                Component clone = component is Transform ? copy.transform : (Component)component.MemberwiseClone();
+            copies[original.transform] = copy.transform;
+            foreach (Component component in original.components.Skip(1)) {
+                var clone = (Component)component.MemberwiseClone();
                 clone.gameObject = copy;
                 if (clone is MonoBehaviour behaviour) {
                     behaviour.started = false;
                 }
-                if (!(clone is Transform)) {
-                    copy.components.Add(clone);
-                }
+                copy.components.Add(clone);
                 copies[component] = clone;
             }
             copy.transform.localPosition = original.transform.localPosition;
@@ -76,6 +75,7 @@ namespace UnityEngine {
         public GameObject(string name) {
             this.name = name;
             all.Add(this);
+            // The transform is always the first component.
             transform = AddComponent<Transform>();
         }
 
@@ -151,8 +151,7 @@ namespace UnityEngine {
 
     public struct Vector2 {
         public float x, y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+        public static implicit operator Vector2(Vector3 v) { return new Vector2 { x = v.x, y = v.y }; }
     }
 
     public struct Vector3 {
@@ -186,7 +185,7 @@ namespace UnityEngine {
 
     public enum KeyCode { None, LeftArrow, RightArrow, UpArrow, DownArrow, Space }
 
-    /// <summary>Set by whoever plays the engine's part, before each frame.</summary>
+    // Screen, Input and Time are set by whoever plays the engine's part.
     public static class Screen {
         public static int width = 1000, height = 800;
     }
@@ -195,7 +194,7 @@ namespace UnityEngine {
         public static KeyCode keyDown;
         public static bool mouseHeld;
         public static Vector3 mousePosition;
-        public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == keyDown; }
+        public static bool GetKeyDown(KeyCode key) { return key == keyDown; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
     }
 
@@ -237,7 +236,7 @@ namespace UnityEngine {
 
         static List<Routine> _routines = new List<Routine>();
 
-        /// <summary>Unloads the scene: every object and coroutine is dropped.</summary>
+        // Unloads the scene.
         public static void Reset() {
             GameObject.all.Clear();
             _routines.Clear();
@@ -259,7 +258,7 @@ namespace UnityEngine {
         }
 
         static bool Live(Behaviour behaviour) {
-            return behaviour.enabled && !behaviour.destroyed && !behaviour.gameObject.destroyed && behaviour.gameObject.activeInHierarchy;
+            return behaviour.enabled && !behaviour.gameObject.destroyed && behaviour.gameObject.activeInHierarchy;
         }
 
         static void Call(MonoBehaviour behaviour, string method) {

@@ -34,7 +34,7 @@ public class iTween : MonoBehaviour {
         iTween tween = target.AddComponent<iTween>();
         tween._scale = scale;
         tween._from = scale ? target.transform.localScale : target.transform.localPosition;
-        tween._to = new Vector3(Value(args, "x", tween._from.x), Value(args, "y", tween._from.y), Value(args, "z", tween._from.z));
+        tween._to = new Vector3(Value(args, "x", tween._from.x), Value(args, "y", tween._from.y), tween._from.z);
         tween._duration = Value(args, "time", 1);
         tween._ease = args["easetype"] is EaseType ease ? ease : EaseType.linear;
         tween._ping_pong = "pingPong".Equals(args["loopType"]);
