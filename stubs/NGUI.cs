@@ -40,59 +40,52 @@ public static class UICamera {
 }
 
 /// <summary>Moves a widget from its value at Begin to the target over the duration.</summary>
-public abstract class UITweener : MonoBehaviour {
+public abstract class UITweener<T> : MonoBehaviour {
     public float duration;
+    public T from, to;
     float _elapsed;
 
-    protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new() {
-        T tween = go.GetComponent<T>() ?? go.AddComponent<T>();
+    protected static TWEEN Begin<TWEEN>(GameObject go, float duration, T value) where TWEEN : UITweener<T>, new() {
+        TWEEN tween = go.GetComponent<TWEEN>() ?? go.AddComponent<TWEEN>();
+        UIWidget widget = go.GetComponent<UIWidget>();
+        tween.from = widget != null ? tween.Get(widget) : value;
+        tween.to = value;
         tween.duration = duration;
         tween._elapsed = 0;
         tween.enabled = true;
         return tween;
     }
 
-    protected abstract void Apply(UIWidget widget, float factor);
+    protected abstract T Get(UIWidget widget);
+    protected abstract void Set(UIWidget widget, float factor);
 
     protected void Update() {
         _elapsed += Time.deltaTime;
         float factor = duration > 0 ? Math.Min(1, _elapsed / duration) : 1;
         UIWidget widget = GetComponent<UIWidget>();
         if (widget != null) {
-            Apply(widget, factor);
+            Set(widget, factor);
         }
         enabled = factor < 1;
     }
 }
 
-public class TweenColor : UITweener {
-    public Color from, to;
-
+public class TweenColor : UITweener<Color> {
     public static TweenColor Begin(GameObject go, float duration, Color color) {
-        TweenColor tween = Begin<TweenColor>(go, duration);
-        tween.from = go.GetComponent<UIWidget>()?.color ?? color;
-        tween.to = color;
-        return tween;
+        return Begin<TweenColor>(go, duration, color);
     }
 
-    protected override void Apply(UIWidget widget, float factor) {
-        widget.color = Color.Lerp(from, to, factor);
-    }
+    protected override Color Get(UIWidget widget) { return widget.color; }
+    protected override void Set(UIWidget widget, float factor) { widget.color = Color.Lerp(from, to, factor); }
 }
 
-public class TweenAlpha : UITweener {
-    public float from, to;
-
+public class TweenAlpha : UITweener<float> {
     public static TweenAlpha Begin(GameObject go, float duration, float alpha) {
-        TweenAlpha tween = Begin<TweenAlpha>(go, duration);
-        tween.from = go.GetComponent<UIWidget>()?.alpha ?? alpha;
-        tween.to = alpha;
-        return tween;
+        return Begin<TweenAlpha>(go, duration, alpha);
     }
 
-    protected override void Apply(UIWidget widget, float factor) {
-        widget.alpha = from + (to - from) * factor;
-    }
+    protected override float Get(UIWidget widget) { return widget.alpha; }
+    protected override void Set(UIWidget widget, float factor) { widget.alpha = from + (to - from) * factor; }
 }
 
 /// <summary>
