@@ -9,10 +9,8 @@ using System.Reflection;
 namespace UnityEngine {
     public class Object {
         public string name;
-        internal bool destroyed;
 
         public static void Destroy(Object obj) {
-            obj.destroyed = true;
             if (obj is GameObject go) {
                 go.transform.parent = null;
                 foreach (GameObject child in go.GetComponentsInChildren<Transform>().Select(t => t.gameObject)) {
@@ -69,6 +67,7 @@ namespace UnityEngine {
     public class GameObject : Object {
         internal static List<GameObject> all = new List<GameObject>();
         internal List<Component> components = new List<Component>();
+        internal bool destroyed;
         bool _active = true;
         public Transform transform;
 
