@@ -43,7 +43,7 @@ public class TouchControl : MonoBehaviour {
         if (TeamInfoControl.Instance != null && TeamInfoControl.Instance.IsShowing()) {
             return false;
         }
-        if ((int)DataControl.Instance._game_progress < (int)DataControl.GameProgress.E_ENTER_GAME) {
+        if (DataControl.Instance._game_progress < DataControl.GameProgress.E_ENTER_GAME) {
             return false;
         }
         if (DeadControl.Instance._dead_screen.activeInHierarchy) {

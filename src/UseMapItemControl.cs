@@ -32,12 +32,12 @@ public class UseMapItemControl : MonoBehaviour {
         // unlocked heroes.
         if (DataControl.Instance.UseRecoverBottle()) {
             foreach (CharBase hero in DataControl.Instance._heros) {
-                if ((bool)hero._state._unlocked) {
+                if (hero._state._unlocked) {
                     hero.SetHp(hero._charAttribute.Hp_max());
                 }
             }
             foreach (CharBase hero in DataControl.Instance._heros) {
-                if ((bool)hero._state._unlocked) {
+                if (hero._state._unlocked) {
                     hero.SetMp(hero._charAttribute.Mp_max());
                 }
             }
