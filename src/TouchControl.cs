@@ -297,12 +297,12 @@ public class TouchControl : MonoBehaviour {
     /// directly after 0.3 seconds, whatever the iTween scale has reached.
     /// </summary>
     private IEnumerator ClickTouchDir(GameObject dir) {
-        TweenColor.Begin(dir, 0.2f, new Color(0, 1, 1));
+        TweenColor.Begin(dir, 0.2f, Color.cyan);
         Vector3 curscale = dir.transform.localScale;
         iTween.ScaleTo(dir, iTween.Hash("x", curscale.x * 1.2f, "y", curscale.y * 1.2f, "time", 0.2f));
 
         yield return new WaitForSeconds(0.3f);
-        TweenColor.Begin(dir, 0.1f, new Color(1, 1, 1));
+        TweenColor.Begin(dir, 0.1f, Color.white);
         dir.transform.localScale = curscale;
     }
 

@@ -18,7 +18,7 @@ public class TransportEffect : MonoBehaviour {
         yield return new WaitForSeconds(_delay);
 
         iTween.MoveTo(gameObject, iTween.Hash("y", transform.localPosition.y + 100, "time", 0.9f, "islocal", true, "easetype", iTween.EaseType.easeInOutSine));
-        TweenColor.Begin(gameObject, 0.3f, new Color(0, 1, 1));
+        TweenColor.Begin(gameObject, 0.3f, Color.cyan);
         yield return new WaitForSeconds(0.5f);
         TweenColor.Begin(gameObject, 0.3f, Color.black);
 

@@ -22,7 +22,7 @@ public class TransportTargetControl : MonoBehaviour {
     public void RefreshState() {
         if( _map_index <= DataControl.Instance._map_clear ) {
             _show_lb.color = new Color(0.17f, 0.17f, 0.17f);
-            _bg.color = new Color(1, 1, 1, 1);
+            _bg.color = Color.white;
         } else {
             _show_lb.color = new Color(0.17f, 0.17f, 0.17f, 0.5f);
             _bg.color = new Color(1, 1, 1, 0.5f);

@@ -169,7 +169,7 @@ namespace UnityEngine {
 
     public struct Color {
         public float r, g, b, a;
-        public static readonly Color white = new Color(1, 1, 1), black = new Color(0, 0, 0);
+        public static readonly Color white = new Color(1, 1, 1), black = new Color(0, 0, 0), cyan = new Color(0, 1, 1);
         public static readonly Color gray = new Color(0.5f, 0.5f, 0.5f), yellow = new Color(1, 0.92f, 0.016f);
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color Lerp(Color from, Color to, float t) {
